@@ -1,0 +1,6 @@
+/// <summary>
+/// This class declares no members.
+/// </summary>
+public class GameCenterManager
+{
+}
