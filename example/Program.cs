@@ -1,0 +1,106 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// The start: does the engine host's part. It sets the platform from the options, builds the scene,
+/// runs frames and reads commands from standard input, one a line:
+///   frames N | wait SECONDS | tap X Y | tap TEXTURE | swipe X1 Y1 X2 Y2 | key NAME
+///   trigger OBJECT OTHER | send OBJECT METHOD [ARG] | dump
+/// Options: --lang LANGUAGE, --platform PLATFORM (Android), --offline, --data DIR.
+/// </summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        Run(args, Console.In);
+    }
+
+    public static void Run(string[] args, TextReader commands)
+    {
+        Application.persistentDataPath = Path.GetFullPath("data");
+        for (int i = 0; i < args.Length; i++)
+        {
+            switch (args[i])
+            {
+                case "--lang": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i]); break;
+                case "--platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i]); break;
+                case "--offline": Application.internetReachability = NetworkReachability.NotReachable; break;
+                case "--data": Application.persistentDataPath = Path.GetFullPath(args[++i]); break;
+                default: throw new ArgumentException("unknown option " + args[i]);
+            }
+        }
+        Directory.CreateDirectory(Application.persistentDataPath);
+        Engine.buildScene = SceneBuilder.Build;
+        Engine.LoadScene();
+        string line;
+        while ((line = commands.ReadLine()) != null)
+        {
+            Execute(line);
+        }
+    }
+
+    public static void Execute(string line)
+    {
+        string[] words = line.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        switch (words[0])
+        {
+            case "frames":
+                for (int n = int.Parse(words[1]); n > 0; n--) Engine.Frame(null, KeyCode.None);
+                break;
+            case "wait":
+                for (float t = 0; t < Number(words[1]); t += Time.frameLength)
+                {
+                    Engine.Frame(null, KeyCode.None);
+                    Thread.Sleep((int)(Time.frameLength * 1000));
+                }
+                break;
+            case "tap":
+                Vector2 point = words.Length == 3 ? new Vector2(Number(words[1]), Number(words[2])) : Find(words[1]);
+                if (float.IsNaN(point.x)) break;
+                Mouse(point, point);
+                break;
+            case "swipe":
+                Mouse(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4])));
+                break;
+            case "key":
+                Engine.Frame(null, (KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+                break;
+            case "trigger":
+                GameObject.Find(words[1]).SendMessage("OnTriggerEnter", GameObject.Find(words[2]).collider);
+                break;
+            case "send":
+                GameObject.Find(words[1]).SendMessage(words[2], words.Length > 3 ? words[3] : null);
+                break;
+            case "dump":
+                foreach (Drawn drawn in Engine.screen) Console.WriteLine(drawn);
+                break;
+            default:
+                Console.WriteLine("unknown command " + words[0]);
+                break;
+        }
+    }
+
+    private static void Mouse(Vector2 down, Vector2 up)
+    {
+        Engine.Frame(new Event(EventType.MouseDown, down), KeyCode.None);
+        Engine.Frame(new Event(EventType.MouseUp, up), KeyCode.None);
+    }
+
+    /// <summary>The centre of the last thing the last Repaint drew with that texture.</summary>
+    private static Vector2 Find(string texture)
+    {
+        Vector2 found = new Vector2(float.NaN, float.NaN);
+        foreach (Drawn drawn in Engine.screen) if (drawn.name == texture) found = drawn.rect.center;
+        if (float.IsNaN(found.x)) Console.WriteLine("nothing drawn with " + texture);
+        return found;
+    }
+
+    private static float Number(string text)
+    {
+        return float.Parse(text, CultureInfo.InvariantCulture);
+    }
+}

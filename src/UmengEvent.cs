@@ -1,0 +1,7 @@
+/// <summary>
+/// The analytics events the game sends.
+/// </summary>
+public enum UmengEvent
+{
+    Purchase
+}

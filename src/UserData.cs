@@ -1,0 +1,7 @@
+/// <summary>
+/// One saved score.
+/// </summary>
+public class UserData
+{
+    public int score;
+}

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Launches the game through the start's own scene builder and commands, as a fresh process would:
+/// every static of the game and the engine stand-in goes back to its first value first.
+/// </summary>
+public class Game : IDisposable
+{
+    public readonly string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    private StringWriter output;
+    private readonly TextWriter console = Console.Out;
+
+    public Game(params string[] args)
+    {
+        Relaunch(args);
+    }
+
+    public void Relaunch(params string[] args)
+    {
+        foreach (Assembly assembly in new[] { typeof(GUIHomepage).Assembly, typeof(Engine).Assembly })
+        {
+            foreach (Type type in assembly.GetTypes())
+            {
+                if (type.IsGenericTypeDefinition) continue;
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
+                if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+            }
+        }
+        output = new StringWriter();
+        Console.SetOut(output);
+        string[] all = new string[args.Length + 2];
+        args.CopyTo(all, 0);
+        all[args.Length] = "--data";
+        all[args.Length + 1] = data;
+        Program.Run(all, new StringReader(string.Empty));
+    }
+
+    /// <summary>Runs the commands, one a line, and gives what was printed meanwhile.</summary>
+    public string Do(string commands)
+    {
+        output.GetStringBuilder().Clear();
+        foreach (string line in commands.Split('\n')) Program.Execute(line);
+        return output.ToString();
+    }
+
+    public string SavedValue(string key)
+    {
+        foreach (string line in File.ReadAllLines(Path.Combine(data, "savedata.txt")))
+            if (line.StartsWith(key + "=")) return line.Substring(key.Length + 1);
+        return null;
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        try { Directory.Delete(data, true); } catch (IOException) { }
+    }
+}
