@@ -71,7 +71,7 @@ public class SelectRoad : MonoBehaviour {
 
     void Awake()
     {
-        if (!GUILanguage.sysLang.Equals(SystemLanguage.ChineseSimplified))
+        if (!GUILanguage.sysLang.Equals(SystemLanguage.Chinese))
         {
             GUILanguage.sysLang = SystemLanguage.English;
             Debug.Log("switch to english!!!");
@@ -81,7 +81,7 @@ public class SelectRoad : MonoBehaviour {
         ratioX = Screen.width / 800f;
         ratioY = Screen.height / 1280f;
         
-        if(GUILanguage.sysLang.Equals(SystemLanguage.ChineseSimplified))
+        if(GUILanguage.sysLang.Equals(SystemLanguage.Chinese))
             rdDescFontSize = 28;
         else
             rdDescFontSize = 23;
