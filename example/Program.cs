@@ -20,6 +20,19 @@ public static class Program
 
     public static void Run(string[] args, TextReader commands)
     {
+        Configure(args);
+        Engine.buildScene = SceneBuilder.Build;
+        Engine.LoadScene();
+        string line;
+        while ((line = commands.ReadLine()) != null)
+        {
+            Execute(line);
+        }
+    }
+
+    /// <summary>Sets the platform from the options, as the device would before the game loads.</summary>
+    public static void Configure(string[] args)
+    {
         Application.persistentDataPath = Path.GetFullPath("data");
         for (int i = 0; i < args.Length; i++)
         {
@@ -33,13 +46,6 @@ public static class Program
             }
         }
         Directory.CreateDirectory(Application.persistentDataPath);
-        Engine.buildScene = SceneBuilder.Build;
-        Engine.LoadScene();
-        string line;
-        while ((line = commands.ReadLine()) != null)
-        {
-            Execute(line);
-        }
     }
 
     public static void Execute(string line)

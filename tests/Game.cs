@@ -23,25 +23,30 @@ public class Game : IDisposable
 
     public void Relaunch(params string[] args)
     {
-        foreach (Assembly assembly in new[] { typeof(GUIHomepage).Assembly, typeof(Engine).Assembly })
-        {
-            foreach (Type type in assembly.GetTypes())
-            {
-                if (type.IsGenericTypeDefinition) continue;
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                {
-                    if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-                }
-                if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
-            }
-        }
-        output = new StringWriter();
-        Console.SetOut(output);
         string[] all = new string[args.Length + 2];
         args.CopyTo(all, 0);
         all[args.Length] = "--data";
         all[args.Length + 1] = data;
+        // The engine's statics first, then the device's settings, then the game's, which read them.
+        Reset(typeof(Engine).Assembly);
+        Program.Configure(all);
+        Reset(typeof(GUIHomepage).Assembly);
+        output = new StringWriter();
+        Console.SetOut(output);
         Program.Run(all, new StringReader(string.Empty));
+    }
+
+    private static void Reset(Assembly assembly)
+    {
+        foreach (Type type in assembly.GetTypes())
+        {
+            if (type.IsGenericTypeDefinition) continue;
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+            }
+            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+        }
     }
 
     /// <summary>Runs the commands, one a line, and gives what was printed meanwhile.</summary>
