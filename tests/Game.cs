@@ -16,12 +16,18 @@ public class Game : IDisposable
     private StringWriter output;
     private readonly TextWriter console = Console.Out;
 
-    public Game(params string[] args)
+    public Game()
     {
-        Relaunch(args);
+        Directory.CreateDirectory(data);
     }
 
-    public void Relaunch(params string[] args)
+    /// <summary>Writes save data before a launch, one key=value a line.</summary>
+    public void Save(params string[] lines)
+    {
+        File.WriteAllLines(Path.Combine(data, "savedata.txt"), lines);
+    }
+
+    public void Launch(params string[] args)
     {
         string[] all = new string[args.Length + 2];
         args.CopyTo(all, 0);

@@ -5,8 +5,9 @@ public class LaunchTests
     [Fact]
     public void FirstLaunchDrawsTheHomeMenuInEnglish()
     {
-        using (Game game = new Game("--offline"))
+        using (Game game = new Game())
         {
+            game.Launch("--offline");
             string screen = game.Do("frames 2\ndump");
             foreach (string drawn in new[] { "texture homepage_bg", "texture homepage_logo", "button homepage_btn_play", "button homepage_btn_high",
                 "button homepage_btn_car", "button homepage_btn_road", "button homepage_btn_rate", "button homepage_btn_sound_on", "button freecell" })
@@ -20,8 +21,9 @@ public class LaunchTests
     [Fact]
     public void ChineseSystemKeepsChineseArt()
     {
-        using (Game game = new Game("--offline", "--lang", "Chinese"))
+        using (Game game = new Game())
         {
+            game.Launch("--offline", "--lang", "Chinese");
             game.Do("frames 2");
             Assert.Equal("CN/", GUILanguage.resourcePath);
         }
@@ -30,11 +32,12 @@ public class LaunchTests
     [Fact]
     public void SecondLaunchReadsWhatTheFirstSaved()
     {
-        using (Game game = new Game("--offline"))
+        using (Game game = new Game())
         {
+            game.Launch("--offline");
             game.Do("frames 2");
             Assert.Equal(1, Common.runTime);
-            game.Relaunch("--offline");
+            game.Launch("--offline");
             game.Do("frames 2");
             Assert.Equal(2, Common.runTime);
         }
