@@ -962,6 +962,7 @@ public class SelectMoto : MonoBehaviour {
 	
 	void PurchaseFailed(string str) {
 		if (((IList)Common.productGemID).Contains(str)) {
+			sTime = Time.time;
 			showGemPurchaseFailedAlert = true;
 			showGemPurchaseSuccessAlert = false;
 		} else {
