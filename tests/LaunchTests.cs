@@ -19,13 +19,14 @@ public class LaunchTests
     }
 
     [Fact]
-    public void ChineseSystemKeepsChineseArt()
+    public void ChineseSystemKeepsChineseOnEveryScreen()
     {
         using (Game game = new Game())
         {
             game.Launch("--offline", "--lang", "Chinese");
             game.Do("frames 2");
             Assert.Equal("CN/", GUILanguage.resourcePath);
+            Assert.Contains("末日怒火", game.Do("tap homepage_btn_road\nframes 1\ntap next\nframes 1\ndump"));
         }
     }
 
