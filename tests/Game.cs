@@ -63,6 +63,14 @@ public class Game : IDisposable
         return output.ToString();
     }
 
+    /// <summary>Runs frames in real time until the screen shows the text (10 s at most), and gives that screen.</summary>
+    public string DumpOnce(string drawn)
+    {
+        string screen = string.Empty;
+        for (int tries = 0; tries < 50 && !screen.Contains(drawn); tries++) screen = Do("wait 0.2\ndump");
+        return screen;
+    }
+
     public string SavedValue(string key)
     {
         foreach (string line in File.ReadAllLines(Path.Combine(data, "savedata.txt")))

@@ -30,7 +30,7 @@ public class HomeTests
         {
             game.Save("userdata=12000");
             game.Launch("--offline");
-            string screen = game.Do("frames 2\ntap homepage_btn_high\nwait 1\ndump");
+            string screen = game.Do("frames 2\ntap homepage_btn_high") + game.DumpOnce("label \"You\"");
             RankUI rank = ScenesInit.homepage.rankUI;
             Assert.Equal(10, rank.rankData.Count);
             RankModel player = rank.rankData.Find(row => row.isPlayer);
@@ -140,7 +140,7 @@ public class HomeTests
         using (new Server())
         {
             game.Launch();
-            string screen = game.Do("frames 2\nwait 1\ndump");
+            string screen = game.DumpOnce("label \"New version\"");
             Assert.Contains("label \"New version\"", screen);
             Assert.Contains("Update now!", screen);
             Assert.Contains("OpenURL: market://details?id=com.melrarel.games.racingcar", game.Do("tap button_try"));
@@ -158,7 +158,7 @@ public class HomeTests
         {
             game.Save("updateDisplayTime=" + DateTime.Now.AddDays(1).ToBinary());
             game.Launch();
-            Assert.Contains("button (165x225) @ 0,0", game.Do("frames 2\nwait 1\ndump"));
+            Assert.Contains("button (165x225) @ 0,0", game.DumpOnce("button (165x225) @ 0,0"));
             Assert.True(File.Exists(Path.Combine(game.data, "promo.png")));
             Assert.Contains("OpenURL: market://details?id=com.example.promo", game.Do("tap 80 100"));
             Assert.Contains("button (346x200)", game.Do("key Escape\nframes 1\ndump"));
