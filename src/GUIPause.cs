@@ -42,12 +42,21 @@ public class GUIPause : MonoBehaviour
         GUI.skin = pauseSkin;
         GUI.DrawTexture(new Rect(0, 0, pauseBg.width, pauseBg.height), pauseBg);
         GUI.DrawTexture(titleRect, title);
-        GUI.Button(replayRect, string.Empty, "replayBtn");
-        GUI.Button(resumeRect, string.Empty, "resumeBtn");
+        if (GUI.Button(replayRect, string.Empty, "replayBtn"))
+        {
+            Application.LoadLevel(0);
+            ScenesInit.mode = 1;
+        }
+        if (GUI.Button(resumeRect, string.Empty, "resumeBtn"))
+        {
+            enabled = false;
+            CameraScript.isPause = false;
+        }
         if (GUI.Button(menuRect, string.Empty, "menuBtn"))
         {
-            // Scene 0 is the first scene in the build settings.
+            // Scene 0 is the first scene in the build settings; mode 0 makes it the home menu.
             Application.LoadLevel(0);
+            ScenesInit.mode = 0;
         }
         // The saved value is the state after the toggle. When music is on, it saves 0 and then
         // flips isMusic to false.
