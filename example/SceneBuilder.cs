@@ -47,6 +47,43 @@ public static class SceneBuilder
             Style("replayBtn", pause.replayBtn), Style("resumeBtn", pause.resumeBtn), Style("menuBtn", pause.menuBtn),
             Style("soundBtn", pause.soundBtn), Style("vibrateBtn", pause.vibrationBtn) };
 
+        // A child of the race camera, so it starts when the race is on.
+        GameObject glow = Make("GlowLight", "Untagged");
+        glow.transform.parent = gameCamera.transform;
+        glow.AddComponent<GlowControl>();
+
+        GameObject hole = Make("SpeedUpHole", "Untagged");
+        hole.AddComponent<BoxCollider>();
+        hole.AddComponent<IntoHole>();
+
+        GameObject road = Make("RoadInit", "Untagged");
+        RoadInit roadInit = road.AddComponent<RoadInit>();
+        roadInit.sections = new GameObject[6];
+        for (int i = 1; i <= 6; i++)
+        {
+            roadInit.sections[i - 1] = Make("Section" + i, "Untagged");
+            roadInit.sections[i - 1].transform.parent = road.transform;
+            GameObject trigger = Make("RoadTrigger" + i, "intohole" + i);
+            trigger.AddComponent<BoxCollider>();
+            trigger.AddComponent<RoadDisplay>();
+        }
+
+        GameObject block = Make("RoadBlock", "Untagged");
+        block.transform.position = new Vector3(0, 0, 40);
+        block.AddComponent<BoxCollider>();
+        block.AddComponent<Renderer>();
+        block.AddComponent<RoadBlock>().isEnabled = true;
+        GameObject small = Make("SmallCarCollider", "Untagged");
+        small.transform.parent = block.transform;
+        small.AddComponent<BoxCollider>();
+        SmallCarCollider scoring = small.AddComponent<SmallCarCollider>();
+        scoring.levelTexture = ScoreText("levelTexture", small);
+        scoring.zeroNomalTexture = ScoreText("zeroNomalTexture", small);
+        scoring.threeNomalTexture = ScoreText("threeNomalTexture", small);
+        scoring.fiveNomalTexture = ScoreText("fiveNomalTexture", small);
+        scoring.addBlueNomalTexture = ScoreText("addBlueNomalTexture", small);
+        scoring.addGreenNomalTexture = ScoreText("addGreenNomalTexture", small);
+
         GameObject home = Make("HomePageUI", "HomePageUI");
         GUIHomepage homepage = home.AddComponent<GUIHomepage>();
         homepage.rankUI = home.AddComponent<RankUI>();
@@ -90,6 +127,13 @@ public static class SceneBuilder
         GameObject o = new GameObject(name);
         o.tag = tag;
         return o;
+    }
+
+    private static Transform ScoreText(string name, GameObject parent)
+    {
+        GameObject text = Make(name, "Untagged");
+        text.transform.parent = parent.transform;
+        return text.transform;
     }
 
     private static Texture2D Tex(string name, int width, int height)
