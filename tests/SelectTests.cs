@@ -31,23 +31,6 @@ public class SelectTests
         }
     }
 
-    [Theory]
-    [InlineData("playTime=180000", true)]
-    [InlineData("playTime=179000", false)]
-    [InlineData("carLock=1", true)]
-    [InlineData("carLock=2", false)]
-    public void FirstCarUnlocksByMilesOrItsLockBit(string saved, bool unlocked)
-    {
-        using (Game game = new Game())
-        {
-            game.Save(saved);
-            game.Launch("--offline");
-            string screen = game.Do("frames 2\ntap homepage_btn_car\nframes 2\ntap next\nframes 1\ndump");
-            Assert.Equal(unlocked, screen.Contains("button selectecar_btn_start"));
-            Assert.Equal(!unlocked, screen.Contains("button selectecar_btn_unlock"));
-        }
-    }
-
     [Fact]
     public void BackAndEscapeSaveTheCarOnlyWhenUnlocked()
     {
@@ -193,21 +176,25 @@ public class SelectTests
     }
 
     [Theory]
-    [InlineData("playTime=288000", true)]
-    [InlineData("userdata=30000", true)]
-    [InlineData("roadLock=1", true)]
-    [InlineData("playTime=287000", false)]
-    [InlineData("userdata=29999", false)]
-    [InlineData("roadLock=2", false)]
-    public void FirstRoadUnlocksByMilesBestScoreOrItsLockBit(string saved, bool unlocked)
+    [InlineData("homepage_btn_car", "playTime=180000", true)]
+    [InlineData("homepage_btn_car", "playTime=179000", false)]
+    [InlineData("homepage_btn_car", "carLock=1", true)]
+    [InlineData("homepage_btn_car", "carLock=2", false)]
+    [InlineData("homepage_btn_road", "playTime=288000", true)]
+    [InlineData("homepage_btn_road", "userdata=30000", true)]
+    [InlineData("homepage_btn_road", "roadLock=1", true)]
+    [InlineData("homepage_btn_road", "playTime=287000", false)]
+    [InlineData("homepage_btn_road", "userdata=29999", false)]
+    [InlineData("homepage_btn_road", "roadLock=2", false)]
+    public void FirstCarOrRoadUnlocksByMilesBestScoreOrItsLockBit(string screen, string saved, bool unlocked)
     {
         using (Game game = new Game())
         {
             game.Save(saved);
             game.Launch("--offline");
-            string screen = game.Do("frames 2\ntap homepage_btn_road\nframes 2\ntap next\nframes 1\ndump");
-            Assert.Equal(unlocked, screen.Contains("button selectecar_btn_start"));
-            Assert.Equal(!unlocked, screen.Contains("button selectecar_btn_unlock"));
+            string drawn = game.Do("frames 2\ntap " + screen + "\nframes 2\ntap next\nframes 1\ndump");
+            Assert.Equal(unlocked, drawn.Contains("button selectecar_btn_start"));
+            Assert.Equal(!unlocked, drawn.Contains("button selectecar_btn_unlock"));
         }
     }
 

@@ -10,9 +10,7 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        private string objectName = string.Empty;
-
-        public virtual string name { get { return objectName; } set { objectName = value; } }
+        public string name = string.Empty;
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
@@ -26,8 +24,6 @@ namespace UnityEngine
             clone.name = source.name + "(Clone)";
             return clone;
         }
-
-        public override string ToString() { return name; }
     }
 
     public sealed class GameObject : Object
@@ -37,8 +33,6 @@ namespace UnityEngine
         private bool activeSelf = true;
         private readonly Transform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -47,7 +41,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return ownTransform; } }
-        public GameObject gameObject { get { return this; } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -176,18 +169,13 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public Collider collider { get { return gameObject.collider; } }
         public Renderer renderer { get { return gameObject.renderer; } }
         public AudioSource audio { get { return gameObject.audio; } }
 
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 
         internal virtual Component Copy()
         {
@@ -274,17 +262,13 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
             Debug.Log("audio: play " + (clip == null ? "(no clip)" : clip.name) + (loop ? " looped" : " once"));
         }
 
         public void Stop()
         {
-            isPlaying = false;
             Debug.Log("audio: stop");
         }
     }

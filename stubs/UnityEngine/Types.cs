@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (not Unity itself): values, platform and services, with only the
 // members that the game's scripts call. The host program sets the platform fields.
 using System;
-using System.Globalization;
 using System.Net;
 using System.Reflection;
 using System.Threading;
@@ -22,7 +21,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", x, y, z); }
     }
 
     /// <summary>Keeps the Euler angles it was made from, each in [0, 360) as the engine reports them.</summary>
@@ -129,9 +127,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute { }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -142,14 +138,13 @@ namespace UnityEngine
     {
         private volatile bool done;
         public string error { get; private set; }
-        public byte[] bytes { get; private set; }
         public bool isDone { get { return done; } }
 
         public WWW(string url)
         {
             new Thread(() =>
             {
-                try { bytes = new WebClient().DownloadData(url); }
+                try { new WebClient().DownloadData(url); }
                 catch (Exception ex) { error = ex.Message; }
                 done = true;
             }) { IsBackground = true }.Start();
