@@ -5,6 +5,8 @@ using Paying = com.game.android.AndTrack;
 
 public class SelectTests
 {
+    private const string firstCar = "frames 2\ntap homepage_btn_car\nframes 2\ntap next\nframes 1";
+
     private static string FutureGift()
     {
         return "giftTime=" + DateTime.Now.AddDays(1).ToBinary();
@@ -71,7 +73,7 @@ public class SelectTests
         using (Game game = new Game())
         {
             game.Launch();
-            string output = game.Do("frames 2\ntap homepage_btn_car\nframes 2\ntap next\nframes 1\ntap selectecar_btn_unlock\nframes 1\ndump");
+            string output = game.Do(firstCar + "\ntap selectecar_btn_unlock\nframes 1\ndump");
             Assert.Contains("platform: purchase racingcar.car1", output);
             Assert.Contains("Purchase failed!", output);
             string screen = game.Do("tap alert_btn_ok\nframes 1\ndump");
@@ -87,7 +89,7 @@ public class SelectTests
         using (Game game = new Game())
         {
             game.Launch("--offline");
-            string output = game.Do("frames 2\ntap homepage_btn_car\nframes 2\ntap next\nframes 1\ntap selectecar_btn_unlock\nframes 1\ndump");
+            string output = game.Do(firstCar + "\ntap selectecar_btn_unlock\nframes 1\ndump");
             Assert.Contains("Network unavailable!", output);
             Assert.DoesNotContain("platform: purchase", output);
         }
@@ -100,7 +102,7 @@ public class SelectTests
         {
             game.Launch();
             Paying.answerPaid = true;
-            Assert.Contains("Purchase succeeded!", game.Do("frames 2\ntap homepage_btn_car\nframes 2\ntap next\nframes 1\ntap selectecar_btn_unlock\nframes 1\ndump"));
+            Assert.Contains("Purchase succeeded!", game.Do(firstCar + "\ntap selectecar_btn_unlock\nframes 1\ndump"));
             Assert.Equal("1", game.SavedValue("carLock"));
             Assert.Contains("button selectecar_btn_start", game.Do("tap alert_btn_ok\nframes 1\ndump"));
         }
@@ -113,7 +115,7 @@ public class SelectTests
         {
             game.Save("playTime=180000", FutureGift(), "giftGemAmount=1", "gemAmount=5");
             game.Launch("--offline");
-            Assert.Contains("label \"6\"", game.Do("frames 2\ntap homepage_btn_car\nframes 2\ntap next\nframes 1\ntap selectecar_btn_upgrade\nframes 1\ndump"));
+            Assert.Contains("label \"6\"", game.Do(firstCar + "\ntap selectecar_btn_upgrade\nframes 1\ndump"));
             game.Do("tap buy_btn_buy\nframes 1");
             Assert.Equal("0", game.SavedValue("giftGemAmount"));
             Assert.Equal("5", game.SavedValue("gemAmount"));
@@ -121,7 +123,7 @@ public class SelectTests
             Assert.Equal("3", game.SavedValue("gemAmount"));
             Assert.Equal("0,2,0,0,0", game.SavedValue("carUpdateLevel"));
             game.Launch("--offline");
-            string screen = game.Do("frames 2\ntap homepage_btn_car\nframes 2\ntap next\nframes 1\ntap selectecar_btn_upgrade\nframes 1\ndump");
+            string screen = game.Do(firstCar + "\ntap selectecar_btn_upgrade\nframes 1\ndump");
             Assert.Equal(2, screen.Split(new[] { "texture upgrade_show_on" }, StringSplitOptions.None).Length - 1);
             Assert.Contains("+2%", screen);
         }
@@ -152,7 +154,7 @@ public class SelectTests
             game.Save("playTime=180000");
             game.Launch();
             Paying.answerPaid = true;
-            string output = game.Do("frames 2\ntap homepage_btn_car\nframes 2\ntap next\nframes 1\ntap selectecar_btn_upgrade\nframes 1\ntap buy_btn_buy\nframes 1\ntap 580 575\nframes 1\ndump");
+            string output = game.Do(firstCar + "\ntap selectecar_btn_upgrade\nframes 1\ntap buy_btn_buy\nframes 1\ntap 580 575\nframes 1\ndump");
             Assert.Contains("Purchase succeeded!", output);
             Assert.Equal("25", game.SavedValue("gemAmount"));
             Assert.Equal("0", game.SavedValue("carLock"));
