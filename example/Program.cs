@@ -8,7 +8,7 @@ using UnityEngine;
 /// The start: does the engine host's part. It sets the platform from the options, builds the scene,
 /// runs frames and reads commands from standard input, one a line:
 ///   frames N | wait SECONDS | tap X Y | tap TEXTURE | swipe X1 Y1 X2 Y2 | key NAME
-///   trigger OBJECT OTHER | send OBJECT METHOD [ARG] | dump
+///   trigger OBJECT OTHER | send OBJECT METHOD [ARG] | dump | objects
 /// Options: --lang LANGUAGE, --platform PLATFORM (Android), --offline, --data DIR.
 /// </summary>
 public static class Program
@@ -76,13 +76,18 @@ public static class Program
                 Engine.Frame(null, (KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
                 break;
             case "trigger":
-                GameObject.Find(words[1]).SendMessage("OnTriggerEnter", GameObject.Find(words[2]).collider);
+                GameObject target = Named(words[1]), other = Named(words[2]);
+                if (target != null && other != null) target.SendMessage("OnTriggerEnter", other.collider);
                 break;
             case "send":
-                GameObject.Find(words[1]).SendMessage(words[2], words.Length > 3 ? words[3] : null);
+                GameObject receiver = Named(words[1]);
+                if (receiver != null) receiver.SendMessage(words[2], words.Length > 3 ? words[3] : null);
                 break;
             case "dump":
                 foreach (Drawn drawn in Engine.screen) Console.WriteLine(drawn);
+                break;
+            case "objects":
+                foreach (GameObject o in Engine.objects) if (o.activeInHierarchy) Console.WriteLine(Describe(o));
                 break;
             default:
                 Console.WriteLine("unknown command " + words[0]);
@@ -103,6 +108,27 @@ public static class Program
         foreach (Drawn drawn in Engine.screen) if (drawn.name == texture) found = drawn.rect.center;
         if (float.IsNaN(found.x)) Console.WriteLine("nothing drawn with " + texture);
         return found;
+    }
+
+    private static GameObject Named(string name)
+    {
+        GameObject found = GameObject.Find(name);
+        if (found == null) Console.WriteLine("no object " + name);
+        return found;
+    }
+
+    /// <summary>What the player would see of an object: where it is, how it is turned, and whether it is switched off.</summary>
+    private static string Describe(GameObject o)
+    {
+        string line = o.name + " @ " + Numbers(o.transform.position) + " rotation " + Numbers(o.transform.rotation.eulerAngles);
+        if (o.collider != null && !o.collider.enabled) line += " collider off";
+        if (o.renderer != null && !o.renderer.enabled) line += " renderer off";
+        return line;
+    }
+
+    private static string Numbers(Vector3 v)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", v.x, v.y, v.z);
     }
 
     private static float Number(string text)
