@@ -200,7 +200,7 @@ public class SelectRoad : MonoBehaviour {
             {
                 if (Common.isMusic)
                     playMusic.SendMessage("PlayMusic", "homepage");
-                if (selectRoad < roadCount - 1 && isUnlocked)
+                if (selectRoad < roadCount && isUnlocked)
                 {
                     Common.gameRoad = selectRoad;
                     dataHandler.saveCurrentRoad(selectRoad);
@@ -275,7 +275,7 @@ public class SelectRoad : MonoBehaviour {
             {
                 if (Common.isMusic)
                     playMusic.SendMessage("PlayMusic", "homepage");
-                if (selectRoad < roadCount - 1 && isUnlocked)
+                if (selectRoad < roadCount && isUnlocked)
                 {
                     Common.gameRoad = selectRoad;
                     dataHandler.saveCurrentRoad(selectRoad);

@@ -200,18 +200,25 @@ public class SelectTests
         }
     }
 
-    [Fact]
-    public void RoadBackAndEscapeSaveOnlyAnUnlockedRoad()
+    [Theory]
+    [InlineData("key Escape")]
+    [InlineData("tap backBtn")]
+    public void RoadBackAndEscapeSaveOnlyAnUnlockedRoad(string leave)
     {
         using (Game game = new Game())
         {
             game.Save("userdata=30000");
             game.Launch("--offline");
-            game.Do("frames 2\ntap homepage_btn_road\nframes 2\ntap next\nframes 1\nkey Escape\nframes 1");
+            game.Do("frames 2\ntap homepage_btn_road\nframes 2\ntap next\nframes 1\n" + leave + "\nframes 1");
             Assert.Equal("1", game.SavedValue("currentRoad"));
-            game.Do("tap homepage_btn_road\nframes 1\ntap next\nframes 1\ntap backBtn\nframes 1");
+            game.Do("tap homepage_btn_road\nframes 1\ntap next\nframes 1\n" + leave + "\nframes 1");
             Assert.Equal("1", game.SavedValue("currentRoad"));
             Assert.True(ScenesInit.UICamera.active);
+            // The last road, once unlocked, is kept too.
+            game.Save("userdata=150000");
+            game.Launch("--offline");
+            game.Do("frames 2\ntap homepage_btn_road\nframes 2\ntap prew\nframes 1\n" + leave + "\nframes 1");
+            Assert.Equal("3", game.SavedValue("currentRoad"));
         }
     }
 
