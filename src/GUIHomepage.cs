@@ -1105,12 +1105,11 @@ public class GUIHomepage : MonoBehaviour
 			// Each child overwrites the same dataUpdate, so the last matching entry wins.
 			foreach( XmlElement xe in xmlData )
 			{
+				// Stops at the first entry whose link lacks that marker, before it changes dataUpdate.
+				if(!xe.GetAttribute("link").Contains("racingcar")) break;
 				dataUpdate.versionCode = int.Parse(xe.GetAttribute("versioncode"));
 				dataUpdate.title = xe.GetAttribute("title");
 				dataUpdate.link = xe.GetAttribute("link");
-				// Stops at the first entry whose link lacks that marker. Fields of that entry
-				// already set above stay in dataUpdate.
-				if(!dataUpdate.link.Contains("racingcar")) break;
 				// Unescape turns escape sequences such as \n written in the attribute into real
 				// characters, so the description can span lines.
 				dataUpdate.desc = System.Text.RegularExpressions.Regex.Unescape(xe.GetAttribute("description").ToString());

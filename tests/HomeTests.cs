@@ -133,11 +133,14 @@ public class HomeTests
         }
     }
 
-    [Fact]
-    public void UpdateNoticeShowsAndIsPostponedADay()
+    [Theory]
+    [InlineData("")]
+    [InlineData("<update versioncode=\"9\" title=\"Other game\" link=\"market://details?id=com.example.other\" description=\"o\" />")]
+    public void UpdateNoticeShowsAndIsPostponedADay(string laterEntry)
     {
         using (Game game = new Game())
-        using (new Server())
+        using (new Server("update/gto_racing_google_en_update.xml", "<aeconfig><update versioncode=\"8\" title=\"New version\" "
+            + "link=\"market://details?id=com.melrarel.games.racingcar\" description=\"Update now!\" />" + laterEntry + "</aeconfig>"))
         {
             game.Launch();
             string screen = game.DumpOnce("label \"New version\"");
