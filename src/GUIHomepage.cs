@@ -1238,14 +1238,19 @@ public class GUIHomepage : MonoBehaviour
 	
 	/// <summary>
 	/// Synchronous download, so it is only called from the worker thread. It overwrites any
-	/// existing file at Path.
+	/// existing file at Path; a failed download is logged and leaves no file there.
 	/// </summary>
 	void DownLoadWebImage(string Url, string Path)
 	{
+		WebResponse rsp = null;
+		Stream stream = null;
+		FileStream file = null;
+		try
+		{
 		WebRequest req = WebRequest.Create(Url);  
-	    WebResponse rsp = req.GetResponse();  
-	    Stream stream = rsp.GetResponseStream();  
-	    FileStream file = File.Open(Path, FileMode.Create); 
+	    rsp = req.GetResponse();  
+	    stream = rsp.GetResponseStream();  
+	    file = File.Open(Path, FileMode.Create); 
 	    byte[] buffer = new byte[1024];  
 	    // Starts at 1 only to enter the loop. Read returns 0 at end of stream, which writes
 	    // nothing and ends the loop.
@@ -1261,6 +1266,18 @@ public class GUIHomepage : MonoBehaviour
 	    stream.Dispose();  
 	    req = null;  
 	    rsp = null;  
+		}
+		catch(Exception ex)
+		{
+			print(ex.ToString());
+			if(rsp != null) rsp.Close();
+			if(stream != null) stream.Close();
+			if(file != null)
+			{
+				file.Close();
+				File.Delete(Path);
+			}
+		}
 	}
 	
 	/// <summary>

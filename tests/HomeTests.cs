@@ -1,6 +1,10 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -246,5 +250,32 @@ public class HomeTests
             Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(game.data), "escaped.png")));
             Assert.Contains("button freecell", game.Do("dump"));
         }
+    }
+
+    [Fact]
+    public void APromoImageCutOffMidwayLeavesNoFileAndTheOtherIsStillFetched()
+    {
+        TcpListener dropping = new TcpListener(IPAddress.Loopback, 0);
+        dropping.Start();
+        new Thread(() =>
+        {
+            using (Socket client = dropping.AcceptSocket())
+            {
+                client.Receive(new byte[4096]);
+                client.Send(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 5000\r\n\r\n" + new string('x', 2500)));
+                Thread.Sleep(300);
+                client.LingerState = new LingerOption(true, 0);
+            }
+        }) { IsBackground = true }.Start();
+        using (Game game = new Game())
+        using (new Server("recommand/recommand_en.xml", "<aeconfig><recommand name=\"promo\" icon=\"http://127.0.0.1:"
+            + ((IPEndPoint)dropping.LocalEndpoint).Port + "/a.png\" icon2=\"http://updates.example/b.png\" url=\"u\" /></aeconfig>"))
+        {
+            game.Launch();
+            game.Do("frames 2\nwait 1.5");
+            Assert.False(File.Exists(Path.Combine(game.data, "promo.png")));
+            Assert.True(File.Exists(Path.Combine(game.data, "promo2.png")));
+        }
+        dropping.Stop();
     }
 }
