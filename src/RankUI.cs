@@ -38,8 +38,8 @@ public class RankUI : MonoBehaviour {
         {
 			RefreshData();
 			isFrist=false;
-			isDownloading=false;
         }
+		isDownloading=false;
 	}
 	//Get rank data;
     void RefreshData()

@@ -45,12 +45,14 @@ public class HomeTests
     }
 
     [Fact]
-    public void HighScoresWithoutNetworkStayLoading()
+    public void HighScoresWithoutNetworkShowNoRows()
     {
         using (Game game = new Game())
         {
             game.Launch("--offline");
-            Assert.Contains("label \"Loading...\"", game.Do("frames 2\ntap homepage_btn_high\nwait 0.5\ndump"));
+            string screen = game.Do("frames 2\ntap homepage_btn_high\nwait 2\ndump");
+            Assert.Contains("button rankBack", screen);
+            Assert.DoesNotContain("label", screen);
         }
     }
 
