@@ -71,7 +71,7 @@ public class RankUI : MonoBehaviour {
 		int startScore=playerScore;
 		
 		// Spacing between neighbours grows with score, e.g. 16500 gives 1+16500*1200/33000 = 601.
-		int step=1+playerScore*count/maxRank;
+		int step=(int)(1+playerScore*(long)count/maxRank);
 		//add up rank;
 		int upRankCount=playerRank>5?5:playerRank-1;
 		for (int i = 0; i < upRankCount;i++)
@@ -147,7 +147,7 @@ public class RankUI : MonoBehaviour {
 	int GetPlayerRank(int score)
 	{
 		// Linear scale: 16500 gives rank 16500; 33000 or more clamps to 1.
-		int rank = maxRank - score * (int)maxRank / maxScore;
+		int rank = (int)(maxRank - score * (long)maxRank / maxScore);
 		return rank <= 0 ? 1 : rank;
 	}
 }
