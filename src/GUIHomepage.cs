@@ -422,11 +422,11 @@ public class GUIHomepage : MonoBehaviour
 		
 		giftBtnRect = new Rect(Screen.width / 1.25f, Screen.height * 0.32f, giftPressBtn.width * ratioX, giftPressBtn.height * ratioY);
 		giftScreenBgRect = new Rect((Screen.width - giftScreenBg.width * ratioX) * 0.5f,
-									(Screen.height - giftScreenBg.height * ratioX) * 0.5f,
+									(Screen.height - giftScreenBg.height * ratioY) * 0.5f,
 									giftScreenBg.width * ratioX,
 									giftScreenBg.height * ratioY);
 		giftCloseBtnRect = new Rect(Screen.width - (Screen.width - giftScreenBg.width * ratioX) * 0.5f - giftCloseBtn.width * ratioX * 0.5f,
-									(Screen.height - giftScreenBg.height * ratioX) * 0.5f - giftCloseBtn.height * ratioY * 0.5f,
+									(Screen.height - giftScreenBg.height * ratioY) * 0.5f - giftCloseBtn.height * ratioY * 0.5f,
 									giftCloseBtn.width * ratioX,
 									giftCloseBtn.height * ratioY);
 		gift1Rect = new Rect((Screen.width - giftGemIcon.width * ratioX) * 0.3f, (Screen.height - giftGemIcon.height * ratioY) * 0.54f, giftGemIcon.width * ratioX, giftGemIcon.height * ratioY);
