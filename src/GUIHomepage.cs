@@ -1155,6 +1155,7 @@ public class GUIHomepage : MonoBehaviour
 			}
 			
 			isRecommand = true;
+			isFinishDownloadRecommand = true;
 		}
 	}
 	

@@ -171,6 +171,8 @@ public class HomeTests
             Assert.True(File.Exists(Path.Combine(game.data, "promo.png")));
             Assert.Contains("OpenURL: market://details?id=com.example.promo", game.Do("tap 80 100"));
             Assert.Contains("button (346x200)", game.Do("key Escape\nframes 1\ndump"));
+            game.Do("tap button_cancel\nframes 1\ntap homepage_btn_play\nframes 5\nkey Escape\nframes 2\ntap menuBtn");
+            Assert.Contains("button (165x225) @ 0,0", game.Do("frames 3\ndump"));
         }
     }
 
