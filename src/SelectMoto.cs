@@ -179,16 +179,16 @@ public class SelectMoto : MonoBehaviour {
 		motor[4] = GameObject.Find("TractorMdl");
 		portal = GameObject.FindGameObjectWithTag("PorEff");
 		
-		motoCameraPos[0] = new Vector3((float)2752.669,(float)28.92628,(float)11.50749);
-		motoCameraRot[0] = new Vector3((float)35.38556,(float)102.3,(float)0);
-		motoCameraPos[1] = new Vector3((float)2793.856,(float)28.92628,(float)48.31605);
-		motoCameraRot[1] = new Vector3((float)35.38556,(float)171.679,(float)0);
-		motoCameraPos[2] = new Vector3((float)2842.208,(float)28.92628,(float)22.3624);
-		motoCameraRot[2] = new Vector3((float)35.38556,(float)241.2884,(float)0);
-		motoCameraPos[3] = new Vector3((float)2833.895,(float)28.92628,(float)-33.55176);
-		motoCameraRot[3] = new Vector3((float)35.38556,(float)314.5542,(float)0);
-		motoCameraPos[4] = new Vector3((float)2777.87,(float)28.92628,(float)-42.6045);
-		motoCameraRot[4] = new Vector3((float)35.38556,(float)387.4612,(float)0);
+		motoCameraPos[0] = new Vector3(2752.669f,28.92628f,11.50749f);
+		motoCameraRot[0] = new Vector3(35.38556f,102.3f,0);
+		motoCameraPos[1] = new Vector3(2793.856f,28.92628f,48.31605f);
+		motoCameraRot[1] = new Vector3(35.38556f,171.679f,0);
+		motoCameraPos[2] = new Vector3(2842.208f,28.92628f,22.3624f);
+		motoCameraRot[2] = new Vector3(35.38556f,241.2884f,0);
+		motoCameraPos[3] = new Vector3(2833.895f,28.92628f,-33.55176f);
+		motoCameraRot[3] = new Vector3(35.38556f,314.5542f,0);
+		motoCameraPos[4] = new Vector3(2777.87f,28.92628f,-42.6045f);
+		motoCameraRot[4] = new Vector3(35.38556f,387.4612f,0);
 		
 		//share part
 		if (alertBg == null) {
