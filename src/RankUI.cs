@@ -14,7 +14,7 @@ public class RankUI : MonoBehaviour {
 	private int bestScore;
     [HideInInspector]
 	public bool isDownloading;
-	private bool isFrist=true;
+	private bool isFirst=true;
     private string playerName="Player";
     [HideInInspector]
     public List<RankModel> rankData = new List<RankModel>();
@@ -23,7 +23,7 @@ public class RankUI : MonoBehaviour {
 	{
         playerName = Common.currentUser;
 		//Updata score;
-		if (bestScore!=Common.highScore||isFrist)
+		if (bestScore!=Common.highScore||isFirst)
 		{
 			isDownloading=true;
 			StartCoroutine(GetRank());
@@ -37,7 +37,7 @@ public class RankUI : MonoBehaviour {
 		if (www.error == null)
         {
 			RefreshData();
-			isFrist=false;
+			isFirst=false;
         }
 		isDownloading=false;
 	}
@@ -57,7 +57,7 @@ public class RankUI : MonoBehaviour {
 	//Generate rank data by player's score;
 	List<RankModel> GetRank(int playerScore)
     {
-		List<RankModel> temp=new List<RankModel>();
+		List<RankModel> ranks=new List<RankModel>();
 		//add player rank;
         int playerRank=GetPlayerRank(playerScore);
 		
@@ -66,7 +66,7 @@ public class RankUI : MonoBehaviour {
 		model.playerName="You";
 		model.rank=playerRank;
 		model.score=playerScore;
-		temp.Add(model);
+		ranks.Add(model);
 		int count=1200;
 		int startScore=playerScore;
 		
@@ -85,7 +85,7 @@ public class RankUI : MonoBehaviour {
 			// player.
 			startScore+=UnityEngine.Random.Range(0,step);
 			model.score=startScore;
-			temp.Add(model);
+			ranks.Add(model);
 		}
 		//add down rank;
 		startScore=playerScore;
@@ -97,16 +97,16 @@ public class RankUI : MonoBehaviour {
 			model.rank=playerRank+1+i;
 			startScore-=UnityEngine.Random.Range(0,step);
 			model.score=startScore;
-			temp.Add(model);
+			ranks.Add(model);
 		}
 		// Orders by rank, placing the player among its neighbours.
-		temp.Sort(new CComparer());
-		return temp;
+		ranks.Sort(new RankComparer());
+		return ranks;
     }
 	//Get the top ten;
 	List<RankModel> GetTop10()
     {
-		List<RankModel> temp=new List<RankModel>();
+		List<RankModel> ranks=new List<RankModel>();
 		// Starts above the 33000 scale and grows by 24 per elapsed day.
 		int startScore=(int)(DateTime.Now-new DateTime(2015,9,1)).TotalDays*24+maxRank;
 		for (int i = 0; i < 10;i++)
@@ -116,12 +116,12 @@ public class RankUI : MonoBehaviour {
 			model.playerName=Generate(0);
 			startScore-=UnityEngine.Random.Range(0,700);
 			model.score=startScore;
-			temp.Add(model);
+			ranks.Add(model);
 		}
-		temp.Sort(new CComparer());
-		return temp;
+		ranks.Sort(new RankComparer());
+		return ranks;
     }
-	class CComparer: IComparer<RankModel> {
+	class RankComparer: IComparer<RankModel> {
     	public int Compare(RankModel left, RankModel right) {
         	if (left.rank<right.rank) {
             	return -1;
@@ -135,9 +135,9 @@ public class RankUI : MonoBehaviour {
 	//Get a random player name
 	public string Generate(int playerNameValue)
 	{
-		int a=UnityEngine.Random.Range(1,100);
+		int randomNum=UnityEngine.Random.Range(1,100);
 		// Range(1,100) yields 1 to 99, so 0 never gives "Player" and 100 always does.
-		if (a<playerNameValue)
+		if (randomNum<playerNameValue)
 		{
 			return "Player";
 		}
