@@ -49,8 +49,8 @@ public class RoadBlock : MonoBehaviour {
 
     public void DestroyRoadBlock()
     {
-        BoxCollider[] temp = transform.GetComponentsInChildren<BoxCollider>();
-        foreach (BoxCollider r in temp)
+        BoxCollider[] colliders = transform.GetComponentsInChildren<BoxCollider>();
+        foreach (BoxCollider r in colliders)
         {
             r.enabled = false;
         }
@@ -60,42 +60,42 @@ public class RoadBlock : MonoBehaviour {
             transform.renderer.enabled = false;
         }
         // Expects a SmallCarCollider child.
-        SmallCarCollider temp1 = gameObject.GetComponentInChildren<SmallCarCollider>();    
+        SmallCarCollider smallCarCollider = gameObject.GetComponentInChildren<SmallCarCollider>();    
         
-        temp1.isPerfectSmall = false;
+        smallCarCollider.isPerfectSmall = false;
 
-        if(temp1.levelTexture != null)
+        if(smallCarCollider.levelTexture != null)
         {
-            Destroy(temp1.levelTexture.gameObject);
+            Destroy(smallCarCollider.levelTexture.gameObject);
         }
-        if (temp1.zeroNomalTexture != null)
+        if (smallCarCollider.zeroNomalTexture != null)
         {
-            Destroy(temp1.zeroNomalTexture.gameObject);
+            Destroy(smallCarCollider.zeroNomalTexture.gameObject);
         }
-        if (temp1.threeNomalTexture != null)
+        if (smallCarCollider.threeNomalTexture != null)
         {
-            Destroy(temp1.threeNomalTexture.gameObject);
+            Destroy(smallCarCollider.threeNomalTexture.gameObject);
         }
-        if (temp1.fiveNomalTexture != null)
+        if (smallCarCollider.fiveNomalTexture != null)
         { 
-            Destroy(temp1.fiveNomalTexture.gameObject);
+            Destroy(smallCarCollider.fiveNomalTexture.gameObject);
         }
-        if (temp1.addBlueNomalTexture != null)
+        if (smallCarCollider.addBlueNomalTexture != null)
         {
-            Destroy(temp1.addBlueNomalTexture.gameObject);
+            Destroy(smallCarCollider.addBlueNomalTexture.gameObject);
         }
-        if (temp1.addGreenNomalTexture != null)
+        if (smallCarCollider.addGreenNomalTexture != null)
         {
-            Destroy(temp1.addGreenNomalTexture.gameObject);
+            Destroy(smallCarCollider.addGreenNomalTexture.gameObject);
         }
 
         // Cleared so a later call skips these.
-        temp1.levelTexture = null;
-        temp1.zeroNomalTexture = null;
-        temp1.threeNomalTexture = null;
-        temp1.fiveNomalTexture = null;
-        temp1.addBlueNomalTexture = null;
-        temp1.addGreenNomalTexture = null;
+        smallCarCollider.levelTexture = null;
+        smallCarCollider.zeroNomalTexture = null;
+        smallCarCollider.threeNomalTexture = null;
+        smallCarCollider.fiveNomalTexture = null;
+        smallCarCollider.addBlueNomalTexture = null;
+        smallCarCollider.addGreenNomalTexture = null;
 
 
     }
