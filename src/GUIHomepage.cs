@@ -804,7 +804,7 @@ public class GUIHomepage : MonoBehaviour
 			
 			GUI.DrawTexture(updateBgRect, updateBg);
 			GUI.Label(updateTitleRect, dataUpdate.title, updateTitleStyle);
-			GUI.Label(updateDescRect, dataUpdate.desc.ToString(), updateDescStyle);
+			GUI.Label(updateDescRect, dataUpdate.desc, updateDescStyle);
 			
 			if(GUI.Button(updateCancelRect, string.Empty, cancelBtnStyle))
 			{
@@ -1112,7 +1112,7 @@ public class GUIHomepage : MonoBehaviour
 				dataUpdate.link = xe.GetAttribute("link");
 				// Unescape turns escape sequences such as \n written in the attribute into real
 				// characters, so the description can span lines.
-				dataUpdate.desc = System.Text.RegularExpressions.Regex.Unescape(xe.GetAttribute("description").ToString());
+				dataUpdate.desc = System.Text.RegularExpressions.Regex.Unescape(xe.GetAttribute("description"));
 				
 				// The comparison uses Common.currentVersionCode, not this class's
 				// currentVersionCode field.
